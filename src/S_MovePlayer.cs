@@ -30,7 +30,8 @@ public class S_MovePlayer : MonoBehaviour
         // Resets the rotation every frame, even while frozen, so collisions never leave the player
         // tipped over.
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
-        if (IsFrozen)
+        // The intro music holds the character too until S_AudioManager unfreezes it.
+        if (IsFrozen || S_AudioManager.isCharFreezen)
             return;
 
         if (Input.GetButtonDown("Jump") && CanJump > 0)
