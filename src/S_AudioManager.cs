@@ -134,14 +134,13 @@ public class S_AudioManager : MonoBehaviour
                             
                 }
                 break;
-            // Outro fades between normal and high, and the outro source is never started here.
             case "outro":
                 if(audioPrevGameState == "normal")
                 {
-                    StartCoroutine(FadeOut(normalAudio, highAudio, transitionTime));
+                    StartCoroutine(FadeOut(normalAudio, outroAudio, transitionTime));
                 }else if(audioPrevGameState == "high")
                 {
-                    StartCoroutine(FadeOut(highAudio, normalAudio, transitionTime));
+                    StartCoroutine(FadeOut(highAudio, outroAudio, transitionTime));
                 }
                 break;
         }

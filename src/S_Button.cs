@@ -39,6 +39,8 @@ public class S_Button : MonoBehaviour
             ConnectedObject.GetComponent<S_Door>().OpenDoor();
             if(TimeTilReset != -1)
             {
+                // A new press starts the reset over.
+                StopAllCoroutines();
                 StartCoroutine(Waiting());
             }
         }
@@ -46,11 +48,9 @@ public class S_Button : MonoBehaviour
 
     private IEnumerator Waiting()
     {
-        // Integer division, so an odd time loses half a second per step, e.g. 5 gives two 2 second
-        // waits.
-        yield return new WaitForSeconds(TimeTilReset/2);
+        yield return new WaitForSeconds(TimeTilReset/2f);
         spriteRenderer.sprite = Middle;
-        yield return new WaitForSeconds(TimeTilReset / 2);
+        yield return new WaitForSeconds(TimeTilReset / 2f);
         spriteRenderer.sprite = UnPressed;
         ConnectedObject.GetComponent<S_Door>().CloseDoor();
     }

@@ -25,7 +25,7 @@ public class S_ControllerPrompt : MonoBehaviour
 
         if(progress >= 1f)
         {
-            progress = 0;
+            progress = 1;
             fadeIn = false;
         }
 

@@ -82,10 +82,14 @@ public class S_EnemySpawner : MonoBehaviour
                 // Counted before the delay so Update does not count it as missing in the meantime.
                 EnemyCount++;
                 yield return new WaitForSeconds(WaitFor);
-                // Pre-incremented count is the slot index, so slots start at 1; removals do not
-                // clear slots, so later spawns can reuse occupied indices.
-                EnemyArray[EnemyCount] = Instantiate(EnemyPrefab, this.transform.position, this.transform.rotation);
-                EnemyArray[EnemyCount].GetComponent<S_EnemyController>().setIsSpawned(true);
+                // Slots start at 1; the first empty one, or one whose guard was removed, is used.
+                int slot = 1;
+                while (EnemyArray[slot] != null)
+                {
+                    slot++;
+                }
+                EnemyArray[slot] = Instantiate(EnemyPrefab, this.transform.position, this.transform.rotation);
+                EnemyArray[slot].GetComponent<S_EnemyController>().setIsSpawned(true);
                 if (S_GameManager.getGameState() != "high")
                 {
                     S_GameManager.setGameState("high");

@@ -35,6 +35,8 @@ public class S_GameManager : MonoBehaviour
     {
         PauseMenuRef = GameObject.Find("PauseMenu").GetComponent<Canvas>();
         PauseMenuRef.enabled = false;
+        // The flag is static, so each level starts with its exit locked again.
+        _AllCrystals = false;
 
         SetCrystalText();
 
@@ -116,7 +118,7 @@ public class S_GameManager : MonoBehaviour
         SetCrystalText();
 
         // Crystals register through AddCrystal. The flag is set once the collected count equals
-        // the registered count, and nothing here sets it back to false.
+        // the registered count, and Start sets it back to false.
         if (CrystalsCollected == CrystalsInLevel)
             _AllCrystals = true;
     }

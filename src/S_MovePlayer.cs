@@ -11,6 +11,7 @@ public class S_MovePlayer : MonoBehaviour
     /// </summary>
     int CanJump = 2;
     bool IsFrozen = false;
+    bool JumpAxisHeld = false;
     Animator PlayerAnimRef;
 
     // Start is called before the first frame update
@@ -43,20 +44,22 @@ public class S_MovePlayer : MonoBehaviour
             {
                 PlayerAnimRef.SetBool("firstjump", true);
             }
-            if((PlayerAnimRef.GetBool("firstjump") == true) && (PlayerAnimRef.GetBool("firstjump")== false))
+            else if((PlayerAnimRef.GetBool("firstjump") == true) && (PlayerAnimRef.GetBool("secondjump")== false))
             {
                 PlayerAnimRef.SetBool("secondjump", true);
             }
             CanJump--;
         }
         //another line in here that has it jump when jump axis
-        if (Input.GetAxis("JumpAxis") == 1 && CanJump > 0)
+        // Jumps once per push of the axis, as the button does, not on every frame it is held.
+        if (Input.GetAxis("JumpAxis") == 1 && CanJump > 0 && !JumpAxisHeld)
         {
             PlayerRB.velocity = Vector2.up * JumpHeight;
             PlayerAnimRef.SetBool("firstjump", false);
             PlayerAnimRef.SetBool("secondjump", false);
             CanJump--;
         }
+        JumpAxisHeld = Input.GetAxis("JumpAxis") == 1;
 
         if (Input.GetAxis("Horizontal") > 0)
         {
@@ -84,11 +87,13 @@ public class S_MovePlayer : MonoBehaviour
         {
             CanJump = 2;
             PlayerAnimRef.SetFloat("jumped", 0);
+            PlayerAnimRef.SetBool("firstjump", false);
+            PlayerAnimRef.SetBool("secondjump", false);
         }
     }
 
     /// <summary>
-    /// Kinematic with zero gravity holds the body in place while Update ignores input.
+    /// Kinematic with zero gravity and no velocity holds the body in place while Update ignores input.
     /// UnfreezePlayer restores gravityScale to exactly 1.
     /// </summary>
     public void FreezePlayer()
@@ -96,6 +101,7 @@ public class S_MovePlayer : MonoBehaviour
         IsFrozen = true;
         PlayerRB.isKinematic = true;
         PlayerRB.gravityScale = 0;
+        PlayerRB.velocity = new Vector2(0f, 0f);
     }
     public void UnfreezePlayer()
     {

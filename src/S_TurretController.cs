@@ -42,7 +42,7 @@ public class S_TurretController : MonoBehaviour
         if (TimeFacing > FlipRate && TurretFlipped == true)
         {
             TurretFlipped = false;
-            transform.rotation = Quaternion.Euler(new Vector3(0, 180f, 0));
+            transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
             TimeFacing = 0;
             BulletDirection = -10f;
             BulletsFired = 0;

@@ -18,7 +18,7 @@ public class S_pitfall : MonoBehaviour
         spriteRenderer = GetComponent<SpriteRenderer>();
         if (spriteRenderer.sprite == null)
         {
-            spriteRenderer.sprite = Closed;
+            spriteRenderer.sprite = Open;
         }
     }
 

@@ -81,6 +81,8 @@ public class LevelTests
         Assert.Equal(6, bullets.Length);
         Assert.Equal(10f, bullets.Last().GetComponent<Rigidbody2D>().velocity.x);
         Assert.Equal(180f, Play.Find("Turret").transform.rotation.eulerAngles.y, 1);
+        Play.Wait(6);
+        Assert.Equal(0f, Play.Find("Turret").transform.rotation.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -161,6 +163,30 @@ public class LevelTests
         Assert.Empty(Spawned());
         Assert.Null(Play.Find("PatrolPoint(Clone)"));
         Assert.Equal("normal", S_GameManager.getGameState());
+
+        // The first guard is back while the second is out: the next spawn must not take the second's slot.
+        Play.Put("Player", -3f, 0f);
+        Play.Touch("Player", "CCTV");
+        Play.Step();
+        Play.Part("Player", "CCTV");
+        Play.Put("Player", -20f, 0f);
+        Play.Wait(2.5);
+        GameObject[] pair = Spawned();
+        for (int frame = 0; frame < 1000 && !(pair[0].GetComponent<S_EnemyController>().getHasBeenToPPA() && pair[0].transform.position.x > -2.9f); frame++)
+        {
+            Play.Step();
+        }
+        pair[0].transform.position = new Vector3(0f, 0f, 0f);
+        Play.Step();
+        Play.Step();
+        Assert.True(pair[0] == null);
+        Play.Put("Player", 6f, 0f);
+        Play.Touch("Player", "CCTV");
+        Play.Step();
+        Play.Part("Player", "CCTV");
+        Play.Put("Player", -20f, 0f);
+        Play.Wait(10);
+        Assert.True(pair[1] == null);
     }
 
     [Fact]

@@ -104,5 +104,6 @@ public class MenuTests
         Play.Touch("Player", "ExitDoor");
         Play.Press("Pickup");
         Assert.Equal("Level_1", Play.Scene);
+        Assert.False(S_GameManager.AllCrystalsCollected);
     }
 }

@@ -32,6 +32,17 @@ public class PlayerTests
         Play.Touch("Player", "Ground");
         Play.Press("Jump");
         Assert.Equal(5f, body.velocity.y);
+
+        // A held jump axis jumps once.
+        Play.Part("Player", "Ground");
+        Play.Touch("Player", "Ground");
+        Input.SetAxis("JumpAxis", 1);
+        foreach (float rise in new[] { 5f, 0f })
+        {
+            body.velocity = new Vector2(0f, 0f);
+            Play.Step();
+            Assert.Equal(rise, body.velocity.y);
+        }
     }
 
     [Fact]
@@ -100,9 +111,11 @@ public class PlayerTests
 
         Input.SetAxis("Horizontal", 1);
         Input.SetAxis("timeWarp", 1);
+        Play.Get<Rigidbody2D>("Player").velocity = new Vector2(0f, 5f);
         Play.Step();
         Assert.Equal(100f, Time.timeScale);
         Assert.True(Play.Get<Rigidbody2D>("Player").isKinematic);
+        Assert.Equal(0f, Play.Get<Rigidbody2D>("Player").velocity.y);
         float x = Play.At("Player").x;
         Play.Step();
         Assert.Equal(x, Play.At("Player").x);
@@ -178,6 +191,10 @@ public class PlayerTests
         Play.Wait(2.1);
         Assert.Equal("normal", S_GameManager.getGameState());
         Assert.Equal((1f, 0f), (normal.volume, high.volume));
+        S_GameManager.setGameState("outro");
+        Play.Wait(2.1);
+        Assert.True(Play.Get<AudioSource>("OutroMusic").isPlaying);
+        Assert.Equal((0f, 1f), (normal.volume, Play.Get<AudioSource>("OutroMusic").volume));
 
         Input.SetButton("SpeedUp", true);
         Play.Step();

@@ -167,6 +167,11 @@ namespace UnityEngine
             Resume(routine);
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            routines.RemoveAll(r => r.owner == owner);
+        }
+
         // Runs the routine to its next yield: null waits a frame, WaitForSeconds that much scaled time.
         static void Resume(Routine routine)
         {
