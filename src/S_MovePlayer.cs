@@ -93,8 +93,8 @@ public class S_MovePlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Kinematic with zero gravity and no velocity holds the body in place while Update ignores input.
-    /// UnfreezePlayer restores gravityScale to exactly 1.
+    /// Kinematic with zero gravity and no velocity holds the body in place while Update ignores
+    /// input. UnfreezePlayer restores gravityScale to exactly 1.
     /// </summary>
     public void FreezePlayer()
     {
