@@ -52,12 +52,12 @@ public class S_EnemyController : MonoBehaviour
 
         foreach (GameObject Guard in EnemyArray)
         {
-            Physics2D.IgnoreCollision(GetComponent<Collider2D>(), Guard.gameObject.GetComponent<Collider2D>());
+            Physics2D.IgnoreCollision(GetComponent<Collider2D>(), Guard.GetComponent<Collider2D>());
         }
 
         foreach (GameObject Bullet in BulletArray)
         {
-            Physics2D.IgnoreCollision(GetComponent<Collider2D>(), Bullet.gameObject.GetComponent<Collider2D>());
+            Physics2D.IgnoreCollision(GetComponent<Collider2D>(), Bullet.GetComponent<Collider2D>());
         }
 
         // Collision ignoring runs before the pause check so it also applies while paused.
@@ -74,10 +74,8 @@ public class S_EnemyController : MonoBehaviour
             {
                 PlayerDetectedAtPoint = Camera.GetComponent<S_CCTV>().getPlayerDetectedAtPoint();
             }
-            GameObject TempPPA = Instantiate(PatrolPointPrefab, PlayerDetectedAtPoint, this.transform.rotation);
-            GameObject TempPPB = Instantiate(PatrolPointPrefab, GuardSpawner.transform.position, this.transform.rotation);
-            PatrolPointA = TempPPA;
-            PatrolPointB = TempPPB;
+            PatrolPointA = Instantiate(PatrolPointPrefab, PlayerDetectedAtPoint, this.transform.rotation);
+            PatrolPointB = Instantiate(PatrolPointPrefab, GuardSpawner.transform.position, this.transform.rotation);
         }
 
         transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
@@ -145,7 +143,7 @@ public class S_EnemyController : MonoBehaviour
             }
             else if (PatrolPointA != null) //Going to Position A First
             {
-                Direction = (Vector2)PatrolPointA.transform.position;
+                Direction = PatrolPointA.transform.position;
             }
         }
     }

@@ -47,11 +47,11 @@ public class S_EnemySpawner : MonoBehaviour
         {
             // A spawned guard is removed once it has reached the detection point, returned to the
             // spawner and is calm.
-            if (currentguard != null && currentguard.gameObject.GetComponent<S_EnemyController>().getAtPatrolPointB() == true && currentguard.gameObject.GetComponent<S_EnemyController>().getAggroed() == false && currentguard.GetComponent<S_EnemyController>().getIsSpawned() && currentguard.GetComponent<S_EnemyController>().getHasBeenToPPA())
+            if (currentguard != null && currentguard.GetComponent<S_EnemyController>().getAtPatrolPointB() == true && currentguard.GetComponent<S_EnemyController>().getAggroed() == false && currentguard.GetComponent<S_EnemyController>().getIsSpawned() && currentguard.GetComponent<S_EnemyController>().getHasBeenToPPA())
             {
-                Destroy(currentguard.gameObject.GetComponent<S_EnemyController>().PatrolPointA, 0f);
-                Destroy(currentguard.gameObject.GetComponent<S_EnemyController>().PatrolPointB, 0f);
-                Destroy(currentguard.gameObject, 0f);
+                Destroy(currentguard.GetComponent<S_EnemyController>().PatrolPointA, 0f);
+                Destroy(currentguard.GetComponent<S_EnemyController>().PatrolPointB, 0f);
+                Destroy(currentguard, 0f);
                 AmountToSpawn--;
                 EnemyCount--;
             }
@@ -98,7 +98,8 @@ public class S_EnemySpawner : MonoBehaviour
             }
             else
             {
-                SpawnerAnimRef.SetBool("isSpawning", false); wasDetected = false;
+                SpawnerAnimRef.SetBool("isSpawning", false);
+                wasDetected = false;
             }
         }
     }
