@@ -9,8 +9,8 @@ public class S_CCTV : MonoBehaviour
 {
     public float RotationSpeed = 30f;
     public float RotateRightDistance = 45f; //Float used for rotation (360 Degree's)
-    public float RotateLeftDistance = 45f;/*Float used for rotation (360 Degree's)*/ public bool PlayerDetectedByCamera;
-    private GameObject timeManager;
+    public float RotateLeftDistance = 45f; //Float used for rotation (360 Degree's)
+    public bool PlayerDetectedByCamera;
 
     private Quaternion MaxAngle;
     private Quaternion MinAngle;
@@ -25,7 +25,6 @@ public class S_CCTV : MonoBehaviour
 
     private void Start()
     {
-        timeManager = GameObject.Find("p_timeManager");
         StartAngle = transform.parent.rotation;
         Player = GameObject.FindGameObjectWithTag("Player");
     }
@@ -38,7 +37,7 @@ public class S_CCTV : MonoBehaviour
         }
 
         //Sets Angle of Start Points
-        MinAngle = Quaternion.Euler(0f, 0f, StartAngle.eulerAngles.z + -RotateLeftDistance);
+        MinAngle = Quaternion.Euler(0f, 0f, StartAngle.eulerAngles.z - RotateLeftDistance);
         MaxAngle = Quaternion.Euler(0f, 0f, StartAngle.eulerAngles.z + RotateRightDistance);
 
         //Check if at max angle
@@ -74,9 +73,6 @@ public class S_CCTV : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
-        // Read but never used.
-        float _currentScale = timeManager.GetComponent<S_TimeControl>().getDefaultTimeScale(); 
-
         // Entering the view during time warp is never recorded, and a later warp-free look needs a
         // fresh entry.
         if (S_TimeControl.IsTimeWarp == false)
