@@ -75,7 +75,7 @@ public class S_TimeControl : MonoBehaviour
 
         // Time warp counts as any scale other than 1, or an active rewind. Skipping also counts,
         // since it sets the scale to TimeSkipScale.
-        if (Time.timeScale != 1f || isReversing)  // if timeWarp is on.
+        if (Time.timeScale != DefaultTimeScale || isReversing)
         {
             timeWarp = true;
             Player.GetComponent<Animator>().SetBool("IsTimewarp", true);
