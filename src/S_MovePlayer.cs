@@ -40,7 +40,7 @@ public class S_MovePlayer : MonoBehaviour
             // Velocity is replaced rather than added to, so every jump gives the same rise
             // whatever the current fall speed.
             PlayerRB.velocity = Vector2.up * JumpHeight;   
-            if ((PlayerAnimRef.GetBool("firstjump") == false) && (PlayerAnimRef.GetBool("firstjump")== false))
+            if (PlayerAnimRef.GetBool("firstjump") == false)
             {
                 PlayerAnimRef.SetBool("firstjump", true);
             }
@@ -50,7 +50,6 @@ public class S_MovePlayer : MonoBehaviour
             }
             CanJump--;
         }
-        //another line in here that has it jump when jump axis
         // Jumps once per push of the axis, as the button does, not on every frame it is held.
         if (Input.GetAxis("JumpAxis") == 1 && CanJump > 0 && !JumpAxisHeld)
         {
