@@ -95,7 +95,7 @@ public class S_AudioManager : MonoBehaviour
         if(Input.GetAxis("timeWarp") == -1 && shouldPlaySlow)
         {
             // The flag makes each sound fire once per press rather than every frame.
-            shouldPlaySlow = false; ;
+            shouldPlaySlow = false;
             playSlowSpeedAudio();
         }
         else if(Input.GetAxis("timeWarp") == 0 && !shouldPlaySlow)
