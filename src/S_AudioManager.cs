@@ -173,26 +173,22 @@ public class S_AudioManager : MonoBehaviour
 
     public void playSlowSpeedAudio()
     {
-        AudioSource slow_Ctrl_ON = transform.GetChild(0).GetComponent<AudioSource>();
-        slow_Ctrl_ON.Play();
+        transform.GetChild(0).GetComponent<AudioSource>().Play();
     }
 
     public void playNormalSpeedAudio()
     {
-        AudioSource slow_Ctrl_OFF = transform.GetChild(1).GetComponent<AudioSource>();
-        slow_Ctrl_OFF.Play();
+        transform.GetChild(1).GetComponent<AudioSource>().Play();
     }
 
     public void playSlowDownFromHighAudio()
     {
-        AudioSource slow_Ctrl_OFF = transform.GetChild(2).GetComponent<AudioSource>();
-        slow_Ctrl_OFF.Play();
+        transform.GetChild(2).GetComponent<AudioSource>().Play();
     }
 
     public void playSpeedUpFromNormalAudio()
     {
-        AudioSource fastFwdAudio = transform.GetChild(3).GetComponent<AudioSource>();
-        fastFwdAudio.Play();
+        transform.GetChild(3).GetComponent<AudioSource>().Play();
     }
 
 }
